@@ -70,7 +70,7 @@ namespace Solredex.CC.CreateCarteUserControl
             browser.IsWebBrowserContextMenuEnabled = false;
             // The Guid parameter gives each load a unique address, so a cached designer page is
             // not reused.
-            string url = string.Format("http://203.0.113.10/Client/CreatTemplateCard?accountID={0}&r={1}", AppStaticData.CurrentUserInfo.ID, Guid.NewGuid().ToString());
+            string url = string.Format("{0}/Client/CreatTemplateCard?accountID={1}&r={2}", new Uri(Properties.Settings.Default.ccuc_CreateCarteWebService_SearchUserService).GetLeftPart(UriPartial.Authority), AppStaticData.CurrentUserInfo.ID, Guid.NewGuid().ToString());
             browser.Navigate(new Uri(url));
             var htmlbrideg = new HtmlBridge();
             htmlbrideg.CreateCarteEvent += new HtmlBridge.CreateCarteDelegate(htmlbrideg_CreateCarteEvent);
