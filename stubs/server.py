@@ -9,7 +9,7 @@ cards, friends = {}, []
 
 
 class Handler(BaseHTTPRequestHandler):
-    def answer(self, body, kind='text/html', status=200):
+    def answer(self, body, kind='text/html; charset=utf-8', status=200):
         self.send_response(status)
         self.send_header('Content-Type', kind)
         self.end_headers()
