@@ -56,6 +56,10 @@ namespace Solredex.CC.WebBrowserHelper
 
         public void closeWindow()
         {
+            if (m_Owner != null)
+            {
+                m_Owner.LocationChanged -= this.target_LayoutUpdated;
+            }
             m_Form.Dispose();
         }
     }
