@@ -37,7 +37,7 @@ class Handler(BaseHTTPRequestHandler):
         else:
             result = ''.join('<%s>%s</%s>' % (k, escape(str(v)), k) for k, v in cards.get(args['id'], {}).items())
         self.answer(('<Envelope xmlns="http://schemas.xmlsoap.org/soap/envelope/"><Body><{0}Response xmlns="http://tempuri.org/">'
-                     + '<{0}Result>{1}</{0}Result>' * bool(result) + '</{0}Response></Body></Envelope>').format(method, result).encode(), 'text/xml')
+                     + '<{0}Result>{1}</{0}Result>' * bool(result) + '</{0}Response></Body></Envelope>').format(method, result).encode(), 'text/xml; charset=utf-8')
 
 
 HTTPServer(('127.0.0.1', int((sys.argv + ['8731'])[1])), Handler).serve_forever()

@@ -22,7 +22,7 @@ namespace Solredex.CC.CreateCarteUserControl.Tests
             const string Server = "http://127.0.0.1:8731";
             Properties.Settings.Default["ccuc_CreateCarteWebService_SearchUserService"] = Server + "/Service/SearchUserService.asmx";
             string folder = Directory.CreateDirectory(Path.GetTempPath() + Path.GetRandomFileName()).FullName + "/";
-            var names = new[] { "Li", "Han" };
+            var names = new[] { "Li", "韩梅" };
             foreach (var name in names)
             {
                 string page = new WebClient().UploadString(Server + "/Client/CreatTemplateCard", "REAL_NAME=" + name + "&USER_IDENTITY=a" + name);
