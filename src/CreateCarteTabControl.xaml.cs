@@ -72,14 +72,14 @@ namespace Solredex.CC.CreateCarteUserControl
             // not reused.
             string url = string.Format("{0}/Client/CreatTemplateCard?accountID={1}&r={2}", new Uri(Properties.Settings.Default.ccuc_CreateCarteWebService_SearchUserService).GetLeftPart(UriPartial.Authority), AppStaticData.CurrentUserInfo.ID, Guid.NewGuid().ToString());
             browser.Navigate(new Uri(url));
-            var htmlbrideg = new HtmlBridge();
-            htmlbrideg.CreateCarteEvent += new HtmlBridge.CreateCarteDelegate(htmlbrideg_CreateCarteEvent);
+            var htmlBridge = new HtmlBridge();
+            htmlBridge.CreateCarteEvent += new HtmlBridge.CreateCarteDelegate(htmlBridge_CreateCarteEvent);
             // The page reports a created card through this object by raising CreateCarteEvent with
             // the new id.
-            browser.ObjectForScripting = htmlbrideg;
+            browser.ObjectForScripting = htmlBridge;
         }
 
-        void htmlbrideg_CreateCarteEvent(int id)
+        void htmlBridge_CreateCarteEvent(int id)
         {
             // Ids of zero or below are ignored, so no service call or local write happens for
             // them.
@@ -103,20 +103,20 @@ namespace Solredex.CC.CreateCarteUserControl
                     // First throws if no entry with a null Key exists, so the ungrouped contact
                     // list must be created before any card is made.
                     var carteList = AppStaticData.CurrentCarteList.First(m => m.Key == null);
-                    var frientControl = new ContactsManagerControl.UserInfoControl();
-                    var avatar = userInfo.SEX ? frientControl.Resources["app_Avatar_WomenBrush"] as ImageBrush : frientControl.Resources["app_Avatar_ManBrush"] as ImageBrush;
+                    var friendControl = new ContactsManagerControl.UserInfoControl();
+                    var avatar = userInfo.SEX ? friendControl.Resources["app_Avatar_WomenBrush"] as ImageBrush : friendControl.Resources["app_Avatar_ManBrush"] as ImageBrush;
                     if (userInfo.Login_state == (int)AccountOnlineState.OnLine)
                     {
-                        frientControl.SetAvatar(avatar);
+                        friendControl.SetAvatar(avatar);
                     }
                     else
                     {
                         // Offline contacts get a grayscale version of the avatar brush.
-                        frientControl.SetAvatar(avatar.SetImageGray32Float());
+                        friendControl.SetAvatar(avatar.SetImageGray32Float());
                     }
-                    frientControl.m_GroupID = null;
-                    frientControl.Tag = userInfo;
-                    frientControl.DataContext = userInfo;
+                    friendControl.m_GroupID = null;
+                    friendControl.Tag = userInfo;
+                    friendControl.DataContext = userInfo;
                     System.Net.IPEndPoint point = null;
                     // Without a reported Ip the contact gets a null RemotePoint; IPAddress.Parse
                     // throws on a non-empty string that is not an address.
@@ -132,7 +132,7 @@ namespace Solredex.CC.CreateCarteUserControl
                         Login_state = userInfo.Login_state == -1 ? ActiveStatus.OffLine : userInfo.Login_state,
                         RealName = userInfo.REAL_NAME,
                         UserAccount = userInfo.USER_IDENTITY,
-                        UserInfoControl = frientControl
+                        UserInfoControl = friendControl
                     });
 
                     string appPath = DigitalConvert.ToString(Application.Current.Properties["ApplicationDocumentPath"], "");
@@ -144,7 +144,7 @@ namespace Solredex.CC.CreateCarteUserControl
                     win.SetWarningText("创建名片成功！");
                     win.ShowDialog();
 
-                    frientControl.Refresh(frientControl.m_GroupID);
+                    friendControl.Refresh(friendControl.m_GroupID);
 
                     // Passing null arguments is only valid because the handler never reads sender
                     // or e; it closes the current overlay and, while tab 0 is selected, loads a

@@ -14,7 +14,7 @@ namespace Solredex.CC.CreateCarteUserControl.Tests
     public class CardPathTests
     {
         /// <summary>
-        /// The card path of htmlbrideg_CreateCarteEvent against the stub server, for two cards and an unknown id.
+        /// The card path of htmlBridge_CreateCarteEvent against the stub server, for two cards and an unknown id.
         /// </summary>
         [Fact]
         public void CreatedCardsAreStoredWithTheirImages()
