@@ -27,7 +27,7 @@ namespace Solredex.CC.CreateCarteUserControl
         {
             InitializeComponent();
             this.tabControl_CreateCarteControl.SelectionChanged += this.tabControl_CreateCarteControl_SelectionChanged;
-            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(this.CarteManageControl_IsVisibleChanged);
+            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(this.CreateCarteTabControl_IsVisibleChanged);
         }
 
         void tabControl_CreateCarteControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -46,7 +46,7 @@ namespace Solredex.CC.CreateCarteUserControl
             }
         }
 
-        void CarteManageControl_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        void CreateCarteTabControl_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (webBrowser != null)
             {
